@@ -1,0 +1,36 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CotCoControler : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+
+	public void LaCo_MoveDown()
+	{
+		StartCoroutine(EncryptManager.getInstance().decode("BFs6IiwbPlo="));
+	}
+
+	/// <summary>
+	/// Lowers the flag by 0.01 every 0.005 s until local Y reaches -1.
+	/// </summary>
+	private IEnumerator MoveDown()
+	{
+		float posAdd = 0.01f;
+		while (true)
+		{
+			yield return new WaitForSeconds(0.005f);
+			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y - posAdd);
+			if (base.transform.localPosition.y <= -1f)
+			{
+				break;
+			}
+		}
+	}
+}
