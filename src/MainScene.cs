@@ -168,7 +168,7 @@ public class MainScene : MonoBehaviour
 			textScore.text = EncryptManager.getInstance().decode("eQ==") + GameContex.numScore;
 		}else 
 		{
-			textScore.text = EncryptManager.getInstance().decode("eQ") + GameContex.numScore;
+			textScore.text = EncryptManager.getInstance().decode(string.Empty) + GameContex.numScore;
 		}
 
 

@@ -12,14 +12,14 @@ public class ShieldRotate : MonoBehaviour {
 	    // rotate
         trans_Cache = transform;
         // Right spins clockwise (negative angle) at 86 degrees per second; any other type spins
-        // the other way at 8686.
+        // the other way at the same rate.
         if (typeRotate == TypeRotate.Right)
         {
             speed = -86;
         }
         else 
         {
-            speed = 8686;
+            speed = 86;
         }
 	}
 	

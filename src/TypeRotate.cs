@@ -1,0 +1,5 @@
+public enum TypeRotate
+{
+	Right,
+	Left
+}

@@ -1,0 +1,38 @@
+// Stand-in for the ad service's common ad behaviour (plain, no network): loading makes the ad
+// ready at once; showing it opens and closes it.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+	public abstract class AdView
+	{
+		protected bool loaded;
+
+		public event EventHandler<EventArgs> OnAdLoaded;
+		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		public event EventHandler<EventArgs> OnAdOpening;
+		public event EventHandler<EventArgs> OnAdClosed;
+		public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+		public void LoadAd(AdRequest request)
+		{
+			loaded = true;
+			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+		}
+
+		public bool IsLoaded()
+		{
+			return loaded;
+		}
+
+		protected void Open()
+		{
+			OnAdOpening?.Invoke(this, EventArgs.Empty);
+		}
+
+		protected void Close()
+		{
+			OnAdClosed?.Invoke(this, EventArgs.Empty);
+		}
+	}
+}

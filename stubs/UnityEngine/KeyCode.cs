@@ -1,0 +1,13 @@
+// Stand-in for the game engine's KeyCode: the keys the scripts read.
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		None,
+		Escape,
+		UpArrow,
+		DownArrow,
+		RightArrow,
+		LeftArrow
+	}
+}

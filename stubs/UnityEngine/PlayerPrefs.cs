@@ -1,0 +1,26 @@
+// Stand-in for the game engine's PlayerPrefs: saved values kept in memory for the run.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+
+		public static int GetInt(string key)
+		{
+			int value;
+			return ints.TryGetValue(key, out value) ? value : 0;
+		}
+
+		public static void SetInt(string key, int value)
+		{
+			ints[key] = value;
+		}
+
+		public static void DeleteAll()
+		{
+			ints.Clear();
+		}
+	}
+}
