@@ -22,6 +22,27 @@ namespace UnityEngine
 
 		public static string loadedLevel { get; private set; }
 
+		/// <summary>Ends the run: every object, routine, held key and saved value goes.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in Live())
+			{
+				if (go.transform.parent == null)
+				{
+					DestroyNow(go);
+				}
+			}
+			routines.Clear();
+			pendingDestroy.Clear();
+			pendingLevel = null;
+			held.Clear();
+			heldBefore.Clear();
+			Physics2D.Clear();
+			PlayerPrefs.DeleteAll();
+			Time.timeScale = 1f;
+			Random.InitState(1);
+		}
+
 		public static void RegisterScene(string name, Action build)
 		{
 			scenes[name] = build;
@@ -43,6 +64,11 @@ namespace UnityEngine
 		public static void MarkAsset(GameObject go)
 		{
 			go.asset = true;
+		}
+
+		public static bool IsAsset(GameObject go)
+		{
+			return go.isAsset;
 		}
 
 		public static void SetKey(KeyCode key, bool down)

@@ -69,6 +69,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public Component GetComponent(Type type)
+		{
+			return components.Find(c => type.IsInstanceOfType(c) && !c.destroyed);
+		}
+
 		public void SetActive(bool value)
 		{
 			if (active == value)

@@ -8,6 +8,11 @@ namespace UnityEngine
 		const float contact = 0.01f;
 		static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
+		internal static void Clear()
+		{
+			touching.Clear();
+		}
+
 		internal static List<Collider2D> Colliders()
 		{
 			List<Collider2D> list = new List<Collider2D>();
