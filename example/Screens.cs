@@ -206,12 +206,12 @@ namespace Example
 			Box(Make("Floor2", level, 40f, -0.5f, Floor), 10f, 1f, false);
 			Box(Make("WallStart", level, -5.5f, 2f, Wall), 1f, 4f, false);
 
-			MakeBrick(level, "BrickCoin", 0f, 3, null);
-			MakeBrick(level, "BrickNam", 1f, 0, ItemPrefab<Item_Nam_Controller>("ItemNam", Decode("B1UhGDgcJlorMwc="), 0.4f));
-			MakeBrick(level, "BrickHoa", 2.5f, 0, ItemPrefab<Item_Hoa_Controller>("ItemHoa", Decode("AVst"), 1f));
-			MakeBrick(level, "BrickSao", 4f, 0, ItemPrefab<Item_Sao_Controller>("ItemSao", Decode("GlUj"), 0.4f));
-			MakeBrick(level, "BrickPlain", 5.5f, 0, null);
-			MakeBrick(level, "BrickEnemy", 7.5f, 2, null);
+			MakeBrick(level, "BrickCoin", 0f, 1.75f, 3, null);
+			MakeBrick(level, "BrickNam", 1f, 1.75f, 0, ItemPrefab<Item_Nam_Controller>("ItemNam", Decode("B1UhGDgcJlorMwc="), 0.4f));
+			MakeBrick(level, "BrickHoa", 2.5f, 1.45f, 0, ItemPrefab<Item_Hoa_Controller>("ItemHoa", Decode("AVst"), 1f));
+			MakeBrick(level, "BrickSao", 4f, 1.75f, 0, ItemPrefab<Item_Sao_Controller>("ItemSao", Decode("GlUj"), 0.4f));
+			MakeBrick(level, "BrickPlain", 5.5f, 1.75f, 0, null);
+			MakeBrick(level, "BrickEnemy", 7.5f, 1.75f, 2, null);
 			MakeEnemy(level, "Enemy0", 7.5f, 2.25f, TypeEnemy.Enemy1, true);
 
 			Box(Make("PipeNgang", level, 10.5f, 0.6f, Wall), 1f, 1.2f, false);
@@ -244,7 +244,7 @@ namespace Example
 			Box(Make("WallEnd", level, 44.5f, 2f, Wall), 1f, 4f, false);
 		}
 
-		/// <summary>The flower's box is wider than its brick, so a jump beside the brick reaches it.</summary>
+		/// <summary>The flower's box is wider than its lower brick, so a jump beside the brick reaches it.</summary>
 		static GameObject ItemPrefab<T>(string name, string tag, float width) where T : MonoBehaviour
 		{
 			GameObject item = Asset(name);
@@ -264,9 +264,9 @@ namespace Example
 			return item;
 		}
 
-		static void MakeBrick(GameObject level, string name, float x, int coins, GameObject item)
+		static void MakeBrick(GameObject level, string name, float x, float y, int coins, GameObject item)
 		{
-			GameObject brick = Make(name, level, x, 1.75f, Brick, Decode("C0YlJAM="));
+			GameObject brick = Make(name, level, x, y, Brick, Decode("C0YlJAM="));
 			Box(brick, 0.5f, 0.5f, false);
 			Brick_Item_Controller controller = brick.AddComponent<Brick_Item_Controller>();
 			controller.numCoin = coins;
