@@ -197,14 +197,18 @@ namespace Example
 		}
 
 		/// <summary>
-		/// One short stretch: bricks over the start, a brick with an enemy on it, a horizontal pipe,
-		/// the four enemies, a piranha plant, a vertical pipe, a gap and the flag.
+		/// One short stretch: the flag behind the start, bricks over it, a brick with an enemy on it,
+		/// a horizontal and a vertical pipe, a gap, then the four enemies and a piranha plant.
 		/// </summary>
 		static void Layout(GameObject level)
 		{
-			Box(Make("Floor1", level, 14f, -0.5f, Floor), 38f, 1f, false);
-			Box(Make("Floor2", level, 40f, -0.5f, Floor), 10f, 1f, false);
+			Box(Make("Floor1", level, 4f, -0.5f, Floor), 20f, 1f, false);
+			Box(Make("Floor2", level, 28f, -0.5f, Floor), 24f, 1f, false);
 			Box(Make("WallStart", level, -5.5f, 2f, Wall), 1f, 4f, false);
+			Box(Make("WallEnd", level, 36.5f, 2f, Wall), 1f, 4f, false);
+
+			Box(Make("Pole", level, -3.4f, 2f, 0, Decode("Cls4BAc=")), 0.2f, 4f, true);
+			Make(Decode("BVUPKCQRP1Eg") + GameContex.curLevel, level, -3.4f, 3.5f).AddComponent<CotCoControler>();
 
 			MakeBrick(level, "BrickCoin", 0f, 1.75f, 3, null);
 			MakeBrick(level, "BrickNam", 1f, 1.75f, 0, ItemPrefab<Item_Nam_Controller>("ItemNam", Decode("B1UhGDgcJlorMwc="), 0.4f));
@@ -214,34 +218,28 @@ namespace Example
 			MakeBrick(level, "BrickEnemy", 7.5f, 1.75f, 2, null);
 			MakeEnemy(level, "Enemy0", 7.5f, 2.25f, TypeEnemy.Enemy1, true);
 
-			Box(Make("PipeNgang", level, 10.5f, 0.6f, Wall), 1f, 1.2f, false);
+			Box(Make("PipeNgang", level, 10.5f, 0.5f, Wall), 1f, 1f, false);
 			MatCongController ngang = Make("MatCongNgang", level, 9.8f, 0.5f).AddComponent<MatCongController>();
 			ngang.typeMatCong = TypeMatCong.Ngang;
 			ngang.numLevelNext = 5;
 			Box(ngang.gameObject, 0.4f, 1f, true);
-
-			MakeEnemy(level, "Enemy1", 14f, 0.25f, TypeEnemy.Enemy1, false);
-			MakeEnemy(level, "Enemy2", 17f, 0.25f, TypeEnemy.Enemy2, false);
-			MakeEnemy(level, "Enemy3", 20f, 0.25f, TypeEnemy.Enemy3, false).posEnemy3FlyMax = 4;
-			EnemyController flyer = MakeEnemy(level, "Enemy4", 23f, 1.5f, TypeEnemy.Enemy4, false);
-			flyer.posEnemy4Min = 0.5f;
-			flyer.posEnemy4Max = 2.5f;
-			flyer.posEnemyShootMin = 0.5f;
-			flyer.posEnemyShootMax = 2.5f;
-
-			GameObject plant = Make("EnemyHoa", level, 26f, -0.4f, Plant, Decode("AVstBgYgIV04"));
-			plant.AddComponent<EnemyHoaController>();
-			Box(plant, 0.4f, 0.6f, true);
-
-			Box(Make("PipeDoc", level, 30f, 0.75f, Wall), 1f, 1.5f, false);
-			MatCongController doc = Make("MatCongDoc", level, 30f, 1.7f).AddComponent<MatCongController>();
+			Box(Make("PipeDoc", level, 13f, 0.5f, Wall), 1f, 1f, false);
+			MatCongController doc = Make("MatCongDoc", level, 13f, 1.2f).AddComponent<MatCongController>();
 			doc.typeMatCong = TypeMatCong.Doc;
 			doc.numLevelNext = 7;
 			Box(doc.gameObject, 0.6f, 0.4f, true);
 
-			Box(Make("Pole", level, 40f, 2f, 0, Decode("Cls4BAc=")), 0.2f, 4f, true);
-			Make(Decode("BVUPKCQRP1Eg") + GameContex.curLevel, level, 40f, 3.5f).AddComponent<CotCoControler>();
-			Box(Make("WallEnd", level, 44.5f, 2f, Wall), 1f, 4f, false);
+			MakeEnemy(level, "Enemy1", 19f, 0.25f, TypeEnemy.Enemy1, false);
+			MakeEnemy(level, "Enemy2", 22f, 0.25f, TypeEnemy.Enemy2, false);
+			MakeEnemy(level, "Enemy3", 25f, 0.25f, TypeEnemy.Enemy3, false).posEnemy3FlyMax = 4;
+			EnemyController flyer = MakeEnemy(level, "Enemy4", 28f, 1.5f, TypeEnemy.Enemy4, false);
+			flyer.posEnemy4Min = 0.5f;
+			flyer.posEnemy4Max = 2.5f;
+			flyer.posEnemyShootMin = 0.5f;
+			flyer.posEnemyShootMax = 2.5f;
+			GameObject plant = Make("EnemyHoa", level, 31f, -0.4f, Plant, Decode("AVstBgYgIV04"));
+			plant.AddComponent<EnemyHoaController>();
+			Box(plant, 0.4f, 0.6f, true);
 		}
 
 		/// <summary>The flower's box is wider than its lower brick, so a jump beside the brick reaches it.</summary>

@@ -253,7 +253,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Debug.LogError(e.InnerException);
+				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
 				return null;
 			}
 		}
@@ -310,7 +310,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Debug.LogError(e);
+				Debug.LogError(e.GetType().Name + ": " + e.Message);
 				more = false;
 			}
 			if (!more || co.stopped)
