@@ -7,7 +7,7 @@ namespace Tests
 		[Fact]
 		public void CoinBrickPaysToTheCoinLabelUntilEmpty()
 		{
-			Game game = new Game().ToLevel().Run("key RightArrow 55");
+			Game game = new Game().ToLevel().WalkTo(0f);
 			for (int i = 0; i < 4; i++)
 			{
 				game.Run("key UpArrow 1\nwait 40");

@@ -65,6 +65,36 @@ namespace Tests
 			return c.GetComponent<tk2dSpriteAnimator>().playing;
 		}
 
+		/// <summary>Holds the arrow key towards x until the player gets there.</summary>
+		public Game WalkTo(float x)
+		{
+			string key = Player.transform.position.x < x ? "RightArrow" : "LeftArrow";
+			for (int i = 0; i < 600 && (key == "RightArrow") == (Player.transform.position.x < x); i++)
+			{
+				Run("key " + key + " 1");
+			}
+			return this;
+		}
+
+		/// <summary>Waits until the named object is within the distance of the player along x.</summary>
+		public Game Near(string name, float distance)
+		{
+			Transform other = Named(name).transform;
+			for (int i = 0; i < 1200 && System.Math.Abs(other.position.x - Player.transform.position.x) > distance; i++)
+			{
+				Run("wait 1");
+			}
+			return this;
+		}
+
+		/// <summary>From the start over both pipes and the gap, to x = 17 among the enemies.</summary>
+		public Game PastTheGap()
+		{
+			WalkTo(9.2f).Run("key UpArrow 1\nkey RightArrow 40\nwait 30");
+			WalkTo(12f).Run("key UpArrow 1\nkey RightArrow 12\nwait 40");
+			return WalkTo(13.4f).Run("key UpArrow 1\nkey RightArrow 45\nwait 30").WalkTo(17f);
+		}
+
 		public bool Logged(string line)
 		{
 			return runner.log.Contains(line);
