@@ -21,7 +21,7 @@ namespace UnityEngine
 			transform = new Transform();
 			transform.owner = this;
 			components.Add(transform);
-			EngineHost.Register(this);
+			PlayerLoop.Register(this);
 		}
 
 		public GameObject() : this("New Game Object")
@@ -53,7 +53,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type);
 			c.owner = this;
 			components.Add(c);
-			EngineHost.TryAwake(c);
+			PlayerLoop.TryAwake(c);
 			return c;
 		}
 
@@ -83,11 +83,11 @@ namespace UnityEngine
 			active = value;
 			if (value)
 			{
-				EngineHost.AwakeTree(this);
+				PlayerLoop.AwakeTree(this);
 			}
 			else
 			{
-				EngineHost.StopTree(this);
+				PlayerLoop.StopTree(this);
 			}
 		}
 
@@ -98,7 +98,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in EngineHost.Live())
+			foreach (GameObject go in PlayerLoop.Live())
 			{
 				if (go.name == name && go.activeInHierarchy && !go.isAsset)
 				{

@@ -10,18 +10,18 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			IEnumerator routine = (IEnumerator)EngineHost.Invoke(this, methodName, true);
-			return EngineHost.StartRoutine(this, methodName, routine);
+			IEnumerator routine = (IEnumerator)PlayerLoop.Invoke(this, methodName, true);
+			return PlayerLoop.StartRoutine(this, methodName, routine);
 		}
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return EngineHost.StartRoutine(this, null, routine);
+			return PlayerLoop.StartRoutine(this, null, routine);
 		}
 
 		public void StopCoroutine(string methodName)
 		{
-			EngineHost.StopRoutines(this, methodName);
+			PlayerLoop.StopRoutines(this, methodName);
 		}
 
 		public static void print(object message)

@@ -50,17 +50,17 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			return EngineHost.Clone(original);
+			return PlayerLoop.Clone(original);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return EngineHost.Clone(original, position);
+			return PlayerLoop.Clone(original, position);
 		}
 
 		public static void Destroy(Object obj)
 		{
-			EngineHost.Destroy(obj);
+			PlayerLoop.Destroy(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)
@@ -71,7 +71,7 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (GameObject go in EngineHost.Live())
+			foreach (GameObject go in PlayerLoop.Live())
 			{
 				if (go.activeInHierarchy && !go.isAsset)
 				{

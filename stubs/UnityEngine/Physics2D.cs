@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal static List<Collider2D> Colliders()
 		{
 			List<Collider2D> list = new List<Collider2D>();
-			foreach (GameObject go in EngineHost.Live())
+			foreach (GameObject go in PlayerLoop.Live())
 			{
 				if (!go.activeInHierarchy || go.isAsset)
 				{
@@ -118,7 +118,7 @@ namespace UnityEngine
 		/// <summary>Moves the falling bodies, then sends trigger enter and exit messages.</summary>
 		internal static void Simulate()
 		{
-			foreach (GameObject go in EngineHost.Live())
+			foreach (GameObject go in PlayerLoop.Live())
 			{
 				Rigidbody2D body = go.GetComponent<Rigidbody2D>();
 				if (body != null && go.activeInHierarchy && !go.isAsset)
@@ -133,7 +133,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider2D a = all[i], b = all[j];
-					if ((a.isTrigger || b.isTrigger) && !EngineHost.IsWithin(a.owner, b.owner) && !EngineHost.IsWithin(b.owner, a.owner) && Overlap(a, b, contact))
+					if ((a.isTrigger || b.isTrigger) && !PlayerLoop.IsWithin(a.owner, b.owner) && !PlayerLoop.IsWithin(b.owner, a.owner) && Overlap(a, b, contact))
 					{
 						now.Add((a, b));
 					}
@@ -143,16 +143,16 @@ namespace UnityEngine
 			{
 				if (!touching.Contains((a, b)) && !a.destroyed && !b.destroyed)
 				{
-					EngineHost.SendMessage(a.owner, "OnTriggerEnter2D", b);
-					EngineHost.SendMessage(b.owner, "OnTriggerEnter2D", a);
+					PlayerLoop.SendMessage(a.owner, "OnTriggerEnter2D", b);
+					PlayerLoop.SendMessage(b.owner, "OnTriggerEnter2D", a);
 				}
 			}
 			foreach ((Collider2D a, Collider2D b) in touching)
 			{
 				if (!now.Contains((a, b)) && !a.destroyed && !b.destroyed && !a.owner.destroyed && !b.owner.destroyed)
 				{
-					EngineHost.SendMessage(a.owner, "OnTriggerExit2D", b);
-					EngineHost.SendMessage(b.owner, "OnTriggerExit2D", a);
+					PlayerLoop.SendMessage(a.owner, "OnTriggerExit2D", b);
+					PlayerLoop.SendMessage(b.owner, "OnTriggerExit2D", a);
 				}
 			}
 			touching.Clear();
