@@ -35,6 +35,7 @@ namespace UnityEngine
 
 		internal static void Frame()
 		{
+			FlushDestroyed();
 			foreach (MonoBehaviour mb in Behaviours())
 			{
 				if (!mb.started && mb.awoken && mb.enabled && Runs(mb))
@@ -58,6 +59,12 @@ namespace UnityEngine
 					Advance(co);
 				}
 			}
+			FlushDestroyed();
+		}
+
+		/// <summary>What was destroyed since the last frame (in Awake, on a load) goes before any Start.</summary>
+		static void FlushDestroyed()
+		{
 			foreach (Object obj in pendingDestroy.ToArray())
 			{
 				DestroyNow(obj);
