@@ -87,6 +87,7 @@ namespace Tests
 			game.Run("click HomeButton.ButtonPlay\nwait 2\nclick ReadyScene.ButtonBack\nwait 2");
 			Assert.Same(ads, ShowAdmob.Instance);
 			Assert.Equal(1, Live<ShowAdmob>());
+			Assert.Equal(1, Count(game, InterLoaded));
 		}
 
 		[Fact]
