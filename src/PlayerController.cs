@@ -243,6 +243,11 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     void Update()
     {
+        if (isTriggerMatCong)
+        {
+            return;
+        }
+
         if (!playerDie)
         {
             if (_controller.isGrounded)

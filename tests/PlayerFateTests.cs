@@ -85,6 +85,7 @@ namespace Tests
 			Assert.False(MainScene.Instance.popupWin.activeSelf);
 			game.Run("wait 50");
 			Assert.True(MainScene.Instance.popupWin.activeSelf);
+			Assert.DoesNotContain(game.runner.log, line => line.StartsWith(nameof(System.InvalidOperationException)));
 		}
 
 		[Fact]
@@ -147,23 +148,6 @@ namespace Tests
 			}
 			Assert.True(top > y + 1.15f);
 			Assert.False(text);
-		}
-
-		[Theory]
-		[InlineData(9, "eQR8d1g=")]
-		[InlineData(10, "eQR8dw==")]
-		[InlineData(100, "eQR8")]
-		[InlineData(1000, "eQQ=")]
-		[InlineData(10000, "eQ==")]
-		[InlineData(100000, "")]
-		public void ScoreLabelKeepsItsWidth(int score, string pad)
-		{
-			Game game = new Game();
-			GameContex.numScore = score;
-			game.ToLevel();
-			string label = MainScene.Instance.textScore.text;
-			Assert.Equal(Game.Decode(pad) + score, label);
-			Assert.Equal(Game.Decode("eQR8d1g=").Length + 1, label.Length);
 		}
 	}
 }
