@@ -100,6 +100,7 @@ namespace Example
 
 		public static void Level()
 		{
+			// The same draws on every load, so the piranha plant starts its cycle the same way each time.
 			Random.InitState(7);
 			GameObject root = new GameObject("MainScene");
 			MainScene main = root.AddComponent<MainScene>();

@@ -94,10 +94,5 @@ namespace Tests
 			WalkTo(12f).Run("key UpArrow 1\nkey RightArrow 12\nwait 40");
 			return WalkTo(13.4f).Run("key UpArrow 1\nkey RightArrow 45\nwait 30").WalkTo(17f);
 		}
-
-		public bool Logged(string line)
-		{
-			return runner.log.Contains(line);
-		}
 	}
 }

@@ -1,6 +1,5 @@
 // Stand-in for the ad service's AdRequest: what a request is built from, sent nowhere.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -8,23 +7,15 @@ namespace GoogleMobileAds.Api
 	{
 		public const string TestDeviceSimulator = "SIMULATOR";
 
-		public List<string> TestDevices { get; private set; }
-		public List<string> Keywords { get; private set; }
-
 		public class Builder
 		{
-			readonly List<string> testDevices = new List<string>();
-			readonly List<string> keywords = new List<string>();
-
 			public Builder AddTestDevice(string deviceId)
 			{
-				testDevices.Add(deviceId);
 				return this;
 			}
 
 			public Builder AddKeyword(string keyword)
 			{
-				keywords.Add(keyword);
 				return this;
 			}
 
@@ -50,7 +41,7 @@ namespace GoogleMobileAds.Api
 
 			public AdRequest Build()
 			{
-				return new AdRequest { TestDevices = testDevices, Keywords = keywords };
+				return new AdRequest();
 			}
 		}
 	}
