@@ -45,6 +45,23 @@ namespace Tests
 			Assert.Equal(6, GameContex.numLifes);
 		}
 
+		[Theory]
+		[InlineData(TypeRotate.Right, -1)]
+		[InlineData(TypeRotate.Left, 1)]
+		public void TheGraceShieldTurns86DegreesASecondEitherWay(TypeRotate way, int sign)
+		{
+			Game game = new Game();
+			GameContex.isSupperMario = true;
+			game.ToLevel();
+			Transform shield = Game.Player.shieldObj.transform;
+			shield.GetComponent<ShieldRotate>().typeRotate = way;
+			game.PastTheGap().Run("wait 20");
+			float before = shield.angle;
+			game.Run("wait 30");
+			Assert.True(shield.gameObject.activeSelf);
+			Assert.Equal(sign * 43f, shield.angle - before, 1);
+		}
+
 		[Fact]
 		public void FallingIntoTheGapKillsAndClearsPowerUps()
 		{
