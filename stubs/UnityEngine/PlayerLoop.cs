@@ -121,12 +121,14 @@ namespace UnityEngine
 
 		internal static void StopTree(GameObject go)
 		{
+			StopWhere(co => IsWithin(co.owner.owner, go));
+		}
+
+		static void StopWhere(Predicate<Coroutine> match)
+		{
 			foreach (Coroutine co in routines)
 			{
-				if (IsWithin(co.owner.owner, go))
-				{
-					co.stopped = true;
-				}
+				co.stopped |= match(co);
 			}
 			routines.RemoveAll(co => co.stopped);
 		}
@@ -234,14 +236,7 @@ namespace UnityEngine
 
 		internal static void StopRoutines(MonoBehaviour owner, string name)
 		{
-			foreach (Coroutine co in routines)
-			{
-				if (co.owner == owner && co.methodName == name)
-				{
-					co.stopped = true;
-				}
-			}
-			routines.RemoveAll(co => co.stopped);
+			StopWhere(co => ReferenceEquals(co.owner, owner) && co.methodName == name);
 		}
 
 		internal static void Destroy(Object obj)
@@ -285,14 +280,7 @@ namespace UnityEngine
 		static void StopComponent(Component c)
 		{
 			c.destroyed = true;
-			foreach (Coroutine co in routines)
-			{
-				if (co.owner == c)
-				{
-					co.stopped = true;
-				}
-			}
-			routines.RemoveAll(co => co.stopped);
+			StopWhere(co => ReferenceEquals(co.owner, c));
 		}
 
 		/// <summary>Copies a GameObject tree with its components; references into the original point at the copy.</summary>
