@@ -38,7 +38,14 @@ namespace Example
 				string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 				if (words.Length > 0)
 				{
-					Execute(words);
+					try
+					{
+						Execute(words);
+					}
+					catch (Exception e)
+					{
+						Debug.LogError(e.GetType().Name + ": " + e.Message);
+					}
 				}
 			}
 		}

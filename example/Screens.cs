@@ -212,7 +212,7 @@ namespace Example
 			Box(Make("Pole", level, -3.4f, 2f, 0, Decode("Cls4BAc=")), 0.2f, 4f, true);
 			Make(Decode("BVUPKCQRP1Eg") + GameContex.curLevel, level, -3.4f, 3.5f).AddComponent<CotCoControler>();
 
-						MakeBrick(level, "BrickNam", 1f, 1.75f, 0, ItemPrefab<Item_Nam_Controller>("ItemNam", Decode("B1UhGDgcJlorMwc="), 0.4f));
+			MakeBrick(level, "BrickNam", 1f, 1.75f, 0, ItemPrefab<Item_Nam_Controller>("ItemNam", Decode("B1UhGDgcJlorMwc="), 0.4f));
 			MakeBrick(level, "BrickCoin", 1.5f, 1.75f, 3, null);
 			MakeBrick(level, "BrickHoa", 2.5f, 1.45f, 0, ItemPrefab<Item_Hoa_Controller>("ItemHoa", Decode("AVst"), 1f));
 			MakeBrick(level, "BrickSao", 4f, 1.75f, 0, ItemPrefab<Item_Sao_Controller>("ItemSao", Decode("GlUj"), 0.4f));
