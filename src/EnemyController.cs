@@ -268,6 +268,8 @@ public class EnemyController : MonoBehaviour
 		{
 			MainScene.Instance.InstanceTextScore(300, base.transform.position);
 			_animator.Play(EncryptManager.getInstance().decode("DFopKhFAFnAlIg=="));
+			StopCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0hOQ=="));
+			StopCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0wJkMi"));
 		}
 		// Leaves only the top bit set in the mask, so the controller stops colliding with the
 		// usual layers before it is destroyed.
@@ -348,6 +350,7 @@ public class EnemyController : MonoBehaviour
 		{
 			base.transform.GetChild(0).GetComponent<BoxCollider2D>().offset = new Vector2(0f, -0.1f);
 			base.transform.GetChild(0).GetComponent<BoxCollider2D>().size = new Vector2(0.48f, 0.48f);
+			StopCoroutine(EncryptManager.getInstance().decode("ClwtKQ8RC1s0BAcYJV0oIho="));
 			enemyDie = true;
 			enemyRuaRunning = false;
 			enemyRuaIsVer2 = true;
@@ -451,8 +454,8 @@ public class EnemyController : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(2.2f);
-			// Shoots only while inside the Y band and activated.
-			if (base.transform.localPosition.y >= posEnemyShootMin && base.transform.localPosition.y <= posEnemyShootMax && startRun)
+			// Shoots only while alive, inside the Y band and activated.
+			if (!enemyDie && base.transform.localPosition.y >= posEnemyShootMin && base.transform.localPosition.y <= posEnemyShootMax && startRun)
 			{
 				StartCoroutine(EncryptManager.getInstance().decode("DFopKhFAFmckKAcA"));
 				_animator.Play(EncryptManager.getInstance().decode("DFopKhFAFmckKAcA"));

@@ -59,9 +59,8 @@ public class HomeScene : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		// GetKey is true on every frame the key is held, so this block repeats until the key is
-		// released.
-		if (Input.GetKey(KeyCode.Escape)) {
+		// GetKeyDown is true only on the frame the key goes down, so this block runs once a press.
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 			PriraDor.SoundManager.Pause ();
 			PriraDor.SoundManager.PlayClickButton ();
 			popupExit.SetActive (true);

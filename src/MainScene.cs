@@ -130,6 +130,7 @@ public class MainScene : MonoBehaviour
 				PriraDor.SoundManager.Pause ();
 				popupPause.SetActive (true);
 				moveButton_Parent.SetActive (false);
+				isStopClick = true;
 				Time.timeScale = 0f;
 			}
 		}

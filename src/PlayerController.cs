@@ -200,7 +200,7 @@ public class PlayerController : MonoBehaviour
                         transform.localPosition =
                             new Vector3(transform.localPosition.x, transform.localPosition.y + 0.05f, 0f);
                         SoundManager.ToSmall();
-                        jumpHeight = 1.2f;
+                        jumpHeight = 2.0f;
                         baovePlayer = true;
                         shieldObj.SetActive(true);
                         StartCoroutine(EncryptManager.getInstance().decode("D10iLhscFnYtKD4R"));
@@ -527,7 +527,7 @@ public class PlayerController : MonoBehaviour
                                     _animator.Play(EncryptManager.getInstance().decode("OVgtPg0GFlklKQErIFAgIg=="));
                                     SoundManager.ToSmall();
                                     GameContex.isSupperMario = false;
-                                    jumpHeight = 1.2f;
+                                    jumpHeight = 2.0f;
                                     baovePlayer = true;
                                     shieldObj.SetActive(true);
                                     StartCoroutine(EncryptManager.getInstance().decode("D10iLhscFnYtKD4R"));

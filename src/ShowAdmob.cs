@@ -85,8 +85,7 @@ public class ShowAdmob : MonoBehaviour {
     }
 
     /// <summary>
-    /// An interstitial is used once, so a new one must be requested after each show; nothing here
-    /// reloads it after closing.
+    /// An interstitial is used once, so a new one is requested when the shown one closes.
     /// </summary>
     public void RequestShowBigBanner()
     {
@@ -216,6 +215,7 @@ public class ShowAdmob : MonoBehaviour {
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         MonoBehaviour.print(EncryptManager.getInstance().decode("AVUiIwQRAFo4IhoHPV04LgkYClgjNA0QaVE6IgYAaUYpJA0dP1Eo"));
+        RequestShowBigBanner();
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)

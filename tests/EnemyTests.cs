@@ -109,6 +109,21 @@ namespace Tests
 		}
 
 		[Fact]
+		public void StompedFlyerShootsNoMore()
+		{
+			Game game = PastEnemy3(new Game()).WalkTo(27f).Run("wait 170\nkey UpArrow 1\nkey RightArrow 10");
+			EnemyController flyer = Enemy("Enemy4");
+			for (int i = 0; i < 60 && !flyer.enemyDie; i++)
+			{
+				game.Run("wait 1");
+			}
+			List<GameObject> before = Shots();
+			game.Run("wait 70");
+			Assert.True(flyer.enemyDie);
+			Assert.DoesNotContain(Shots(), shot => !before.Contains(shot));
+		}
+
+		[Fact]
 		public void FlyerShootsLeftOnlyOnceTheCameraIsNear()
 		{
 			Game game = PastEnemy3(new Game());
@@ -174,6 +189,7 @@ namespace Tests
 			Assert.False(GameContex.isSupperMario);
 			Assert.Equal(big, player.shieldObj.activeSelf);
 			Assert.Equal(!big, player.playerDie);
+			Assert.True(!big || game.Run("wait 20").JumpRise() > 2f);
 		}
 	}
 }

@@ -87,6 +87,20 @@ namespace Tests
 			return this;
 		}
 
+		/// <summary>Jumps from where the player stands and gives how high it rose.</summary>
+		public float JumpRise()
+		{
+			Transform player = Player.transform;
+			float y = player.position.y, top = y;
+			Run("key UpArrow 1");
+			for (int i = 0; i < 60; i++)
+			{
+				top = System.Math.Max(top, player.position.y);
+				Run("wait 1");
+			}
+			return top - y;
+		}
+
 		/// <summary>From the start over both pipes and the gap, to x = 17 among the enemies.</summary>
 		public Game PastTheGap()
 		{

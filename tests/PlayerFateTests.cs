@@ -43,6 +43,7 @@ namespace Tests
 			Assert.False(player.shieldObj.activeSelf);
 			Assert.False(player.playerDie);
 			Assert.Equal(6, GameContex.numLifes);
+			Assert.True(game.JumpRise() > 2f);
 		}
 
 		[Theory]

@@ -47,7 +47,7 @@ namespace Tests
 		[Fact]
 		public void EscapeAtHomeOpensExitPopupAndShowsInterstitial()
 		{
-			Game game = new Game().Run("key Escape 1");
+			Game game = new Game().Run("key Escape 5");
 			Assert.True(HomeScene.Instance.popupExit.activeSelf);
 			Assert.True(SoundManager.Instance.pause.isPlaying);
 			Assert.Equal(1, Count(game, AdOpened));
@@ -179,6 +179,7 @@ namespace Tests
 			Game game = new Game().ToLevel().Run(command + "\nwait 120");
 			MainScene main = MainScene.Instance;
 			Assert.True(main.popupPause.activeSelf);
+			Assert.True(main.isStopClick);
 			Assert.False(main.moveButton_Parent.activeSelf);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.Equal(200, main.numTime);

@@ -1,3 +1,4 @@
+using GoogleMobileAds.Api;
 using PriraDor;
 using UnityEngine;
 using Xunit;
@@ -52,7 +53,7 @@ namespace Tests
 			Assert.Equal(1, Count(game, InterLoaded));
 			game.ToLevel();
 			Assert.Same(ads, ShowAdmob.Instance);
-			Assert.Equal(2, Count(game, InterLoaded));
+			Assert.Equal(3, Count(game, InterLoaded));
 			game.Run("click ShowAdmob.RequestShowSmallBanner\nclick ShowAdmob.ShowSmallBanner\nclick ShowAdmob.RequestRewardBasedVideo\nclick ShowAdmob.ShowRewardBasedVideo");
 			foreach (string literal in new[] {
 				"AVUiIwQRAFo4IhoHPV04LgkYBkQpKQ0QaVE6IgYAaUYpJA0dP1Eo",
@@ -71,10 +72,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void AClosedInterstitialIsRequestedAgain()
+		{
+			Game game = new Game().Run("key Escape 1\nclick HomeButton.ButtonPlay\nwait 2");
+			Assert.Equal(2, Count(game, "AVUiIwQRAFo4IhoHPV04LgkYBkQpKQ0QaVE6IgYAaUYpJA0dP1Eo"));
+			Assert.Equal(0, Count(game, "AFo4IhoHPV04LgkYaV0/ZwYbPRQ+IgkQMBQ1Ihxa"));
+		}
+
+		[Fact]
 		public void AdsNotLoadedPrintNotReady()
 		{
-			Game game = new Game().Run("key Escape 2\nclick ShowAdmob.RequestRewardBasedVideo\nclick ShowAdmob.ShowRewardBasedVideo\nclick ShowAdmob.ShowRewardBasedVideo");
-			Assert.Equal(1, Count(game, "AVUiIwQRAFo4IhoHPV04LgkYBkQpKQ0QaVE6IgYAaUYpJA0dP1Eo"));
+			Game game;
+			AdView.noFill = "no fill";
+			try
+			{
+				game = new Game().Run("key Escape 1");
+			}
+			finally
+			{
+				AdView.noFill = null;
+			}
+			game.Run("click ShowAdmob.RequestRewardBasedVideo\nclick ShowAdmob.ShowRewardBasedVideo\nclick ShowAdmob.ShowRewardBasedVideo");
+			Assert.Contains(Game.Decode("AVUiIwQRAFo4IhoHPV04LgkYD1UlKw0QHVsAKAkQaVE6IgYAaUYpJA0dP1EoZx8dPVxsKg0HOlUrIlJU") + "no fill", game.runner.log);
+			Assert.Equal(0, Count(game, "AVUiIwQRAFo4IhoHPV04LgkYBkQpKQ0QaVE6IgYAaUYpJA0dP1Eo"));
 			Assert.Equal(1, Count(game, "AFo4IhoHPV04LgkYaV0/ZwYbPRQ+IgkQMBQ1Ihxa"));
 			Assert.Equal(1, Count(game, "G1E7JhoQaVYtNA0QaUIlIw0baVUoZwEHaVojM0gGLFUoPkgNLEBi"));
 		}
@@ -84,6 +104,7 @@ namespace Tests
 		{
 			Game game = new Game();
 			ShowAdmob ads = ShowAdmob.Instance;
+			GameContex.admodShowReadyScene = false;
 			game.Run("click HomeButton.ButtonPlay\nwait 2\nclick ReadyScene.ButtonBack\nwait 2");
 			Assert.Same(ads, ShowAdmob.Instance);
 			Assert.Equal(1, Live<ShowAdmob>());

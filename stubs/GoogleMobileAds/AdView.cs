@@ -1,5 +1,5 @@
 // Stand-in for the ad service's common ad behaviour (plain, no network): loading makes the ad
-// ready at once; showing it opens and closes it.
+// ready at once, unless a test has set noFill; showing it opens and closes it.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -7,6 +7,9 @@ namespace GoogleMobileAds.Api
 	public abstract class AdView
 	{
 		protected bool loaded;
+
+		/// <summary>Set by a test: every load fails with this message, as when no ad is served.</summary>
+		public static string noFill;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -16,8 +19,15 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			loaded = true;
-			OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			loaded = noFill == null;
+			if (loaded)
+			{
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			}
+			else
+			{
+				OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = noFill });
+			}
 		}
 
 		public bool IsLoaded()
