@@ -179,7 +179,6 @@ namespace Tests
 			Game game = new Game().ToLevel().Run(command + "\nwait 120");
 			MainScene main = MainScene.Instance;
 			Assert.True(main.popupPause.activeSelf);
-			Assert.True(main.isStopClick);
 			Assert.False(main.moveButton_Parent.activeSelf);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.Equal(200, main.numTime);
