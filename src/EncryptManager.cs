@@ -26,15 +26,13 @@ public class EncryptManager
 	public string decode(string text)
 	{
 		byte[] bytes = Convert.FromBase64String(text);
-		string result = xorMessage(Encoding.UTF8.GetString(bytes));
-		return result;
+		return xorMessage(Encoding.UTF8.GetString(bytes));
 	}
 
 	public string encode(string text)
 	{
 		byte[] bytes = Encoding.UTF8.GetBytes(xorMessage(text));
-		string result = Convert.ToBase64String(bytes);
-		return result;
+		return Convert.ToBase64String(bytes);
 	}
 
 	/// <summary>
@@ -49,19 +47,17 @@ public class EncryptManager
 			{
 				return null;
 			}
-			char[] array = "I4LGht".ToCharArray();
-			char[] array2 = message.ToCharArray();
-			int num = array2.Length;
-			int num2 = array.Length;
-			char[] array3 = new char[num];
-			for (int i = 0; i < num; i++)
+			char[] keyChars = KEY.ToCharArray();
+			char[] messageChars = message.ToCharArray();
+			int length = messageChars.Length;
+			int keyLength = keyChars.Length;
+			char[] result = new char[length];
+			for (int i = 0; i < length; i++)
 			{
 				// The key repeats by index modulo its length.
-				array3[i] = (char)(array2[i] ^ array[i % num2]);
+				result[i] = (char)(messageChars[i] ^ keyChars[i % keyLength]);
 			}
-			array2 = null;
-			array = null;
-			return new string(array3);
+			return new string(result);
 		}
 		catch (Exception)
 		{
