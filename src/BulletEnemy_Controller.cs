@@ -14,7 +14,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 
 	private void Awake()
 	{
-		tranform_Cache = base.gameObject.transform;
+		tranform_Cache = gameObject.transform;
 	}
 
 	private void Start()
@@ -27,12 +27,12 @@ public class BulletEnemy_Controller : MonoBehaviour
 		tranform_Cache.Translate(Vector3.left * 1.56f * Time.deltaTime);
 		// Short vertical probe of 0.028 above and below the centre; any hit on the map mask
 		// removes the shot.
-		RaycastHit2D raycastHit2D = Physics2D.Linecast(new Vector2(base.transform.position.x, base.transform.position.y + 0.028f), new Vector2(base.transform.position.x, base.transform.position.y - 0.028f), MainScene.Instance.mask_DefaultMap);
-		if ((bool)raycastHit2D && raycastHit2D.collider != null)
+		RaycastHit2D hit = Physics2D.Linecast(new Vector2(transform.position.x, transform.position.y + 0.028f), new Vector2(transform.position.x, transform.position.y - 0.028f), MainScene.Instance.mask_DefaultMap);
+		if (hit && hit.collider != null)
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
-		Debug.DrawLine(new Vector2(base.transform.position.x, base.transform.position.y + 0.028f), new Vector2(base.transform.position.x, base.transform.position.y - 0.028f), Color.green);
+		Debug.DrawLine(new Vector2(transform.position.x, transform.position.y + 0.028f), new Vector2(transform.position.x, transform.position.y - 0.028f), Color.green);
 	}
 
 	/// <summary>
@@ -44,9 +44,9 @@ public class BulletEnemy_Controller : MonoBehaviour
 		{
 			yield return new WaitForSeconds(3.6f);
 			pos_BulletEnemyOutX = MainScene.Instance.postLeftCamera.localPosition.x + MainScene.Instance.cameraObj.localPosition.x - 4.38f;
-			if (pos_BulletEnemyOutX >= base.transform.localPosition.x)
+			if (pos_BulletEnemyOutX >= transform.localPosition.x)
 			{
-				Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 				break;
 			}
 		}

@@ -43,7 +43,7 @@ public class BulletPlayer_Controller : MonoBehaviour
 	private void Awake()
 	{
 		postCamera_EnemyOutY = MainScene.Instance.postLeftCamera.localPosition.y + MainScene.Instance.cameraObj.localPosition.y;
-		posY_StartRun = base.transform.localPosition.y + 0.2f;
+		posY_StartRun = transform.localPosition.y + 0.2f;
 		_controller = GetComponent<CharacterController2D>();
 		_controller.onControllerCollidedEvent += onControllerCollider;
 		_controller.onTriggerEnterEvent += onTriggerEnterEvent;
@@ -57,8 +57,9 @@ public class BulletPlayer_Controller : MonoBehaviour
 
 	private void onControllerCollider(RaycastHit2D hit)
 	{
-		if (!(hit.normal.y == 1f))
+		if (hit.normal.y == 1f)
 		{
+			return;
 		}
 	}
 
@@ -75,28 +76,28 @@ public class BulletPlayer_Controller : MonoBehaviour
 		// Touching any of these three tags removes the shot at once, before any brick bookkeeping.
 		if (col.CompareTag(EncryptManager.getInstance().decode("DVslDx0bJ1MTDwEQLGseIgUbP1E=")) || col.CompareTag(EncryptManager.getInstance().decode("DVslDx0bJ1M=")) || col.CompareTag(EncryptManager.getInstance().decode("G1EhKB4RC0EgKw0A")))
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			return;
 		}
 		// A brick name is recorded on first contact; repeat contacts with a recorded brick count
 		// up, and the second repeat destroys the shot.
 		if (col.CompareTag(EncryptManager.getInstance().decode("C0YlJAM=")))
 		{
-			bool flag = false;
+			bool isKnownBrick = false;
 			for (int i = 0; i < listNameBrickTrigger.Count; i++)
 			{
 				// Matching is by object name, so two bricks with the same name count as one.
 				if (listNameBrickTrigger[i] == col.gameObject.name)
 				{
-					flag = true;
+					isKnownBrick = true;
 				}
 			}
-			if (flag)
+			if (isKnownBrick)
 			{
 				numTrigger++;
 				if (numTrigger > 1)
 				{
-					Object.Destroy(base.gameObject);
+					Destroy(gameObject);
 				}
 			}
 			else
@@ -111,24 +112,24 @@ public class BulletPlayer_Controller : MonoBehaviour
 		ItemStartRun();
 		// Downward probe from 0.1 above to 0.18 below the centre, so the shot only kills what it
 		// lands on, not what it meets side-on.
-		RaycastHit2D raycastHit2D = Physics2D.Linecast(new Vector2(base.transform.position.x, base.transform.position.y + 0.1f), new Vector2(base.transform.position.x, base.transform.position.y - 0.18f), bulletMask);
-		if ((bool)raycastHit2D && raycastHit2D.collider != null && (raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("DFopKhE=") || raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("DFopKhFG")))
+		RaycastHit2D hitBelow = Physics2D.Linecast(new Vector2(transform.position.x, transform.position.y + 0.1f), new Vector2(transform.position.x, transform.position.y - 0.18f), bulletMask);
+		if (hitBelow && hitBelow.collider != null && (hitBelow.transform.gameObject.tag == EncryptManager.getInstance().decode("DFopKhE=") || hitBelow.transform.gameObject.tag == EncryptManager.getInstance().decode("DFopKhFG")))
 		{
-			raycastHit2D.transform.GetComponent<EnemyController>().EnemyDie_TriggerHead();
-			Object.Destroy(base.gameObject);
+			hitBelow.transform.GetComponent<EnemyController>().EnemyDie_TriggerHead();
+			Destroy(gameObject);
 		}
-		else if ((bool)raycastHit2D && raycastHit2D.collider != null && raycastHit2D.transform.gameObject.tag == EncryptManager.getInstance().decode("AVstBgYgIV04"))
+		else if (hitBelow && hitBelow.collider != null && hitBelow.transform.gameObject.tag == EncryptManager.getInstance().decode("AVstBgYgIV04"))
 		{
-			raycastHit2D.transform.GetComponent<EnemyHoaController>().EnemyHoa_Die();
-			Object.Destroy(base.gameObject);
+			hitBelow.transform.GetComponent<EnemyHoaController>().EnemyHoa_Die();
+			Destroy(gameObject);
 		}
 		// Horizontal probe 0.151 each side, just below the centre; any hit on this mask ends the
 		// shot.
-		RaycastHit2D raycastHit2D2 = Physics2D.Linecast(new Vector2(base.transform.position.x - 0.151f, base.transform.position.y - 0.1f), new Vector2(base.transform.position.x + 0.151f, base.transform.position.y - 0.1f), bulletDoiHuong);
-		Debug.DrawLine(new Vector2(base.transform.position.x - 0.151f, base.transform.position.y - 0.1f), new Vector2(base.transform.position.x + 0.151f, base.transform.position.y - 0.1f), Color.yellow);
-		if ((bool)raycastHit2D2 && raycastHit2D2.collider != null)
+		RaycastHit2D hitSide = Physics2D.Linecast(new Vector2(transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2(transform.position.x + 0.151f, transform.position.y - 0.1f), bulletDoiHuong);
+		Debug.DrawLine(new Vector2(transform.position.x - 0.151f, transform.position.y - 0.1f), new Vector2(transform.position.x + 0.151f, transform.position.y - 0.1f), Color.yellow);
+		if (hitSide && hitSide.collider != null)
 		{
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -140,9 +141,9 @@ public class BulletPlayer_Controller : MonoBehaviour
 			postCamera_EnemyOutX = MainScene.Instance.postLeftCamera.localPosition.x + MainScene.Instance.cameraObj.localPosition.x - 3.98f;
 			// Both the X and the Y test must pass, and the Y edge is sampled once in Awake, so a
 			// camera that later moves vertically is not followed.
-			if (postCamera_EnemyOutX >= base.transform.localPosition.x && postCamera_EnemyOutY >= base.transform.localPosition.y)
+			if (postCamera_EnemyOutX >= transform.localPosition.x && postCamera_EnemyOutY >= transform.localPosition.y)
 			{
-				Object.Destroy(base.gameObject);
+				Destroy(gameObject);
 				break;
 			}
 		}
@@ -158,10 +159,10 @@ public class BulletPlayer_Controller : MonoBehaviour
 		{
 			// Jump height h = v²/(2·|g|); with v² = 0.398·36 that gives about 0.199 units per
 			// bounce.
-			_velocity.y = Mathf.Sqrt(0.398f * (0f - gravity));
+			_velocity.y = Mathf.Sqrt(0.398f * -gravity);
 		}
-		float num = ((!_controller.isGrounded) ? inAirDamping : groundDamping);
-		_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * num);
+		float smoothedMovementFactor = _controller.isGrounded ? groundDamping : inAirDamping;
+		_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * smoothedMovementFactor);
 		_velocity.y += gravity * Time.deltaTime;
 		_controller.move(_velocity * Time.deltaTime);
 		// Reads back the velocity after collisions so that blocked motion does not build up.
@@ -174,8 +175,8 @@ public class BulletPlayer_Controller : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(0.005f);
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + posAdd);
-			if (base.transform.localPosition.y >= posY_StartRun)
+			transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + posAdd);
+			if (transform.localPosition.y >= posY_StartRun)
 			{
 				break;
 			}

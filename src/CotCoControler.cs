@@ -26,8 +26,8 @@ public class CotCoControler : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(0.005f);
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y - posAdd);
-			if (base.transform.localPosition.y <= -1f)
+			transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - posAdd);
+			if (transform.localPosition.y <= -1f)
 			{
 				break;
 			}

@@ -103,8 +103,9 @@ public class EnemyController : MonoBehaviour
 
 	private void onControllerCollider(RaycastHit2D hit)
 	{
-		if (!(hit.normal.y == 1f))
+		if (hit.normal.y == 1f)
 		{
+			return;
 		}
 	}
 
@@ -122,7 +123,7 @@ public class EnemyController : MonoBehaviour
 		{
 			// Marks this enemy as standing on the brick so the brick can act on it; it is cleared
 			// again on exit, but only if the brick still points here.
-			col.gameObject.GetComponent<Brick_Item_Controller>().enemyOnBrick = base.gameObject;
+			col.gameObject.GetComponent<Brick_Item_Controller>().enemyOnBrick = gameObject;
 		}
 		else if (col.CompareTag(EncryptManager.getInstance().decode("DFopKhE=")) || col.CompareTag(EncryptManager.getInstance().decode("DFopKhFG")))
 		{
@@ -137,7 +138,7 @@ public class EnemyController : MonoBehaviour
 
 	private void OnTriggerExit2D(Collider2D col)
 	{
-		if (col.CompareTag(EncryptManager.getInstance().decode("C0YlJAM=")) && col.gameObject.GetComponent<Brick_Item_Controller>().enemyOnBrick == base.gameObject)
+		if (col.CompareTag(EncryptManager.getInstance().decode("C0YlJAM=")) && col.gameObject.GetComponent<Brick_Item_Controller>().enemyOnBrick == gameObject)
 		{
 			col.gameObject.GetComponent<Brick_Item_Controller>().enemyOnBrick = null;
 		}
@@ -154,7 +155,7 @@ public class EnemyController : MonoBehaviour
 			// Activates once the enemy is within 1.88 units beyond the right camera edge. Until
 			// then it does not move at all.
 			postCamera_StartRun = MainScene.Instance.postRightCamera.localPosition.x + MainScene.Instance.cameraObj.localPosition.x + 1.88f;
-			if (postCamera_StartRun >= base.transform.localPosition.x)
+			if (postCamera_StartRun >= transform.localPosition.x)
 			{
 				EnemyStartRun();
 				startRun = true;
@@ -166,22 +167,22 @@ public class EnemyController : MonoBehaviour
 		{
 			// A ground probe drops 0.28 just ahead of the feet. With no ground there, the enemy
 			// turns so it will not walk off ledges.
-			RaycastHit2D raycastHit2D = Physics2D.Linecast(new Vector3(base.transform.position.x - box2d.size.x * revert, base.transform.position.y), new Vector3(base.transform.position.x - box2d.size.x * revert, base.transform.position.y - 0.28f), groundMask);
-			if (raycastHit2D.collider == null)
+			RaycastHit2D groundAhead = Physics2D.Linecast(new Vector3(transform.position.x - box2d.size.x * revert, transform.position.y), new Vector3(transform.position.x - box2d.size.x * revert, transform.position.y - 0.28f), groundMask);
+			if (groundAhead.collider == null)
 			{
-				normalizedHorizontalSpeed = 0f - normalizedHorizontalSpeed;
-				base.transform.localScale = new Vector3(0f - base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
+				normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
+				transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
 				revertBrick *= -1f;
 				revert *= -1f;
 			}
 		}
 		// Wall probe ahead, from 0.28 below to 0.1 above; any hit reverses direction. All four
 		// turn values must flip together or the probes end up facing backwards.
-		RaycastHit2D raycastHit2D2 = Physics2D.Linecast(new Vector3(base.transform.position.x - box2d.size.x * revertBrick, base.transform.position.y - 0.28f), new Vector3(base.transform.position.x - box2d.size.x * revertBrick, base.transform.position.y + 0.1f), groundMaskBrick);
-		if (raycastHit2D2.collider != null)
+		RaycastHit2D wallAhead = Physics2D.Linecast(new Vector3(transform.position.x - box2d.size.x * revertBrick, transform.position.y - 0.28f), new Vector3(transform.position.x - box2d.size.x * revertBrick, transform.position.y + 0.1f), groundMaskBrick);
+		if (wallAhead.collider != null)
 		{
-			normalizedHorizontalSpeed = 0f - normalizedHorizontalSpeed;
-			base.transform.localScale = new Vector3(0f - base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
+			normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
+			transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
 			revertBrick *= -1f;
 			revert *= -1f;
 		}
@@ -196,7 +197,7 @@ public class EnemyController : MonoBehaviour
 			postCamera_EnemyOutY = MainScene.Instance.postLeftCamera.localPosition.y + MainScene.Instance.cameraObj.localPosition.y;
 			// Either an X or a Y test out of view ends activity. It sets only enemyDie, which
 			// freezes Update but does not destroy the object.
-			if (postCamera_EnemyOutX >= base.transform.localPosition.x || postCamera_EnemyOutY >= base.transform.localPosition.y)
+			if (postCamera_EnemyOutX >= transform.localPosition.x || postCamera_EnemyOutY >= transform.localPosition.y)
 			{
 				enemyDie = true;
 				break;
@@ -212,11 +213,11 @@ public class EnemyController : MonoBehaviour
 			{
 				// Random.Range with ints excludes the maximum, so posEnemy3FlyMax must exceed 2. A
 				// hop of n gives a peak height of n/2 units.
-				int num = Random.Range(2, posEnemy3FlyMax);
-				_velocity.y = Mathf.Sqrt((float)num * 1f * (0f - gravity));
+				int hop = Random.Range(2, posEnemy3FlyMax);
+				_velocity.y = Mathf.Sqrt(hop * -gravity);
 			}
-			float num2 = ((!_controller.isGrounded) ? inAirDamping : groundDamping);
-			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * num2);
+			float smoothedMovementFactor = _controller.isGrounded ? groundDamping : inAirDamping;
+			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * smoothedMovementFactor);
 			_velocity.y += gravity * Time.deltaTime;
 			_controller.move(_velocity * Time.deltaTime);
 			_velocity = _controller.velocity;
@@ -229,8 +230,8 @@ public class EnemyController : MonoBehaviour
 				// walking.
 				_velocity.y = 0f;
 			}
-			float num3 = ((!_controller.isGrounded) ? inAirDamping : groundDamping);
-			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * num3);
+			float smoothedMovementFactor = _controller.isGrounded ? groundDamping : inAirDamping;
+			_velocity.x = Mathf.Lerp(_velocity.x, normalizedHorizontalSpeed * runSpeed, Time.deltaTime * smoothedMovementFactor);
 			_velocity.y += gravity * Time.deltaTime;
 			_controller.move(_velocity * Time.deltaTime);
 			_velocity = _controller.velocity;
@@ -240,7 +241,7 @@ public class EnemyController : MonoBehaviour
 	private IEnumerator EnemyStartDestroy()
 	{
 		yield return new WaitForSeconds(1.1f);
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	/// <summary>
@@ -253,20 +254,20 @@ public class EnemyController : MonoBehaviour
 		SoundManager.EnemyFly_Die();
 		if (typeEnemy == TypeEnemy.Enemy1)
 		{
-			MainScene.Instance.InstanceTextScore(100, base.transform.position);
+			MainScene.Instance.InstanceTextScore(100, transform.position);
 		}
 		else if (typeEnemy == TypeEnemy.Enemy2)
 		{
-			MainScene.Instance.InstanceTextScore(200, base.transform.position);
+			MainScene.Instance.InstanceTextScore(200, transform.position);
 		}
 		else if (typeEnemy == TypeEnemy.Enemy3)
 		{
-			MainScene.Instance.InstanceTextScore(300, base.transform.position);
+			MainScene.Instance.InstanceTextScore(300, transform.position);
 			_animator.Play(EncryptManager.getInstance().decode("DFopKhFHFnAlIg=="));
 		}
 		else if (typeEnemy == TypeEnemy.Enemy4)
 		{
-			MainScene.Instance.InstanceTextScore(300, base.transform.position);
+			MainScene.Instance.InstanceTextScore(300, transform.position);
 			_animator.Play(EncryptManager.getInstance().decode("DFopKhFAFnAlIg=="));
 			StopCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0hOQ=="));
 			StopCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0wJkMi"));
@@ -274,10 +275,10 @@ public class EnemyController : MonoBehaviour
 		// Leaves only the top bit set in the mask, so the controller stops colliding with the
 		// usual layers before it is destroyed.
 		_controller.platformMask = int.MinValue;
-		base.transform.GetChild(0).gameObject.SetActive(false);
+		transform.GetChild(0).gameObject.SetActive(false);
 		GetComponent<BoxCollider2D>().enabled = false;
 		GetComponent<tk2dSprite>().SortingOrder = 5;
-		Object.Destroy(_controller);
+		Destroy(_controller);
 		GetComponent<Rigidbody2D>().isKinematic = false;
 		GetComponent<Rigidbody2D>().gravityScale = 1f;
 		GetComponent<Rigidbody2D>().AddForce(new Vector2(15f, 26f));
@@ -313,9 +314,9 @@ public class EnemyController : MonoBehaviour
 	{
 		SoundManager.EnemyDie();
 		GetComponent<BoxCollider2D>().enabled = false;
-		base.transform.GetChild(0).gameObject.SetActive(false);
+		transform.GetChild(0).gameObject.SetActive(false);
 		enemyDie = true;
-		MainScene.Instance.InstanceTextScore(100, base.transform.position);
+		MainScene.Instance.InstanceTextScore(100, transform.position);
 		_animator.Play(EncryptManager.getInstance().decode("LFopKhFFFlktN1krLV0p"));
 		StartCoroutine(EncryptManager.getInstance().decode("DFopKhEnPVU+MywROkA+KBE="));
 	}
@@ -324,9 +325,9 @@ public class EnemyController : MonoBehaviour
 	{
 		SoundManager.EnemyFly_Die();
 		GetComponent<BoxCollider2D>().enabled = false;
-		base.transform.GetChild(0).gameObject.SetActive(false);
+		transform.GetChild(0).gameObject.SetActive(false);
 		enemyDie = true;
-		MainScene.Instance.InstanceTextScore(300, base.transform.position);
+		MainScene.Instance.InstanceTextScore(300, transform.position);
 		_animator.Play(EncryptManager.getInstance().decode("DFopKhFHFnAlIg=="));
 		StartCoroutine(EncryptManager.getInstance().decode("DFopKhEnPVU+MywROkA+KBE="));
 	}
@@ -348,8 +349,8 @@ public class EnemyController : MonoBehaviour
 		// again at runSpeed 32.
 		if (!enemyDie)
 		{
-			base.transform.GetChild(0).GetComponent<BoxCollider2D>().offset = new Vector2(0f, -0.1f);
-			base.transform.GetChild(0).GetComponent<BoxCollider2D>().size = new Vector2(0.48f, 0.48f);
+			transform.GetChild(0).GetComponent<BoxCollider2D>().offset = new Vector2(0f, -0.1f);
+			transform.GetChild(0).GetComponent<BoxCollider2D>().size = new Vector2(0.48f, 0.48f);
 			StopCoroutine(EncryptManager.getInstance().decode("ClwtKQ8RC1s0BAcYJV0oIho="));
 			enemyDie = true;
 			enemyRuaRunning = false;
@@ -367,16 +368,16 @@ public class EnemyController : MonoBehaviour
 			{
 				if (normalizedHorizontalSpeed > 0f)
 				{
-					normalizedHorizontalSpeed = 0f - normalizedHorizontalSpeed;
-					base.transform.localScale = new Vector3(0f - base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
+					normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
+					transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
 					revertBrick *= -1f;
 					revert *= -1f;
 				}
 			}
 			else if (normalizedHorizontalSpeed < 0f)
 			{
-				normalizedHorizontalSpeed = 0f - normalizedHorizontalSpeed;
-				base.transform.localScale = new Vector3(0f - base.transform.localScale.x, base.transform.localScale.y, base.transform.localScale.z);
+				normalizedHorizontalSpeed = -normalizedHorizontalSpeed;
+				transform.localScale = new Vector3(-transform.localScale.x, transform.localScale.y, transform.localScale.z);
 				revertBrick *= -1f;
 				revert *= -1f;
 			}
@@ -396,8 +397,8 @@ public class EnemyController : MonoBehaviour
 	private IEnumerator ChangeBoxCollider()
 	{
 		yield return new WaitForSeconds(0.31f);
-		base.transform.GetChild(0).GetComponent<BoxCollider2D>().offset = new Vector2(0f, 0.128f);
-		base.transform.GetChild(0).GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.1f);
+		transform.GetChild(0).GetComponent<BoxCollider2D>().offset = new Vector2(0f, 0.128f);
+		transform.GetChild(0).GetComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.1f);
 	}
 
 	/// <summary>
@@ -411,8 +412,8 @@ public class EnemyController : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(0.008f);
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + posAdd);
-			if (base.transform.localPosition.y >= posEnemy4Max)
+			transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + posAdd);
+			if (transform.localPosition.y >= posEnemy4Max)
 			{
 				StartCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0wJkMi"));
 				break;
@@ -427,8 +428,8 @@ public class EnemyController : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(0.008f);
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y - posAdd);
-			if (base.transform.localPosition.y <= posEnemy4Min)
+			transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - posAdd);
+			if (transform.localPosition.y <= posEnemy4Min)
 			{
 				StartCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0hOQ=="));
 				break;
@@ -441,10 +442,10 @@ public class EnemyController : MonoBehaviour
 		GetComponent<BoxCollider2D>().enabled = false;
 		StopCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0hOQ=="));
 		StopCoroutine(EncryptManager.getInstance().decode("DFopKhFAFnkjMQ0wJkMi"));
-		base.transform.GetChild(0).gameObject.SetActive(false);
+		transform.GetChild(0).gameObject.SetActive(false);
 		enemyDie = true;
 		SoundManager.EnemyFly_Die();
-		MainScene.Instance.InstanceTextScore(300, base.transform.position);
+		MainScene.Instance.InstanceTextScore(300, transform.position);
 		_animator.Play(EncryptManager.getInstance().decode("DFopKhFAFnAlIg=="));
 		StartCoroutine(EncryptManager.getInstance().decode("DFopKhEnPVU+MywROkA+KBE="));
 	}
@@ -455,7 +456,7 @@ public class EnemyController : MonoBehaviour
 		{
 			yield return new WaitForSeconds(2.2f);
 			// Shoots only while alive, inside the Y band and activated.
-			if (!enemyDie && base.transform.localPosition.y >= posEnemyShootMin && base.transform.localPosition.y <= posEnemyShootMax && startRun)
+			if (!enemyDie && transform.localPosition.y >= posEnemyShootMin && transform.localPosition.y <= posEnemyShootMax && startRun)
 			{
 				StartCoroutine(EncryptManager.getInstance().decode("DFopKhFAFmckKAcA"));
 				_animator.Play(EncryptManager.getInstance().decode("DFopKhFAFmckKAcA"));
@@ -468,16 +469,16 @@ public class EnemyController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.26f);
 		SoundManager.EnemyShoot();
-		GameObject bullet_ins = Object.Instantiate(MainScene.Instance.bulletEnemy4, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject bullet_ins = Instantiate(MainScene.Instance.bulletEnemy4, Vector3.zero, Quaternion.identity) as GameObject;
 		Transform bullet_ins_trans = bullet_ins.transform;
 		// Both branches give the same spawn offset.
 		if (enemy4Up)
 		{
-			bullet_ins_trans.localPosition = new Vector3(base.transform.localPosition.x - 0.6f, base.transform.localPosition.y - 0.18f);
+			bullet_ins_trans.localPosition = new Vector3(transform.localPosition.x - 0.6f, transform.localPosition.y - 0.18f);
 		}
 		else
 		{
-			bullet_ins_trans.localPosition = new Vector3(base.transform.localPosition.x - 0.6f, base.transform.localPosition.y - 0.18f);
+			bullet_ins_trans.localPosition = new Vector3(transform.localPosition.x - 0.6f, transform.localPosition.y - 0.18f);
 		}
 		// The position is set before parenting, so it is read as world coordinates at that point.
 		bullet_ins_trans.parent = MainScene.Instance.Ins_Obj_Parent.transform;

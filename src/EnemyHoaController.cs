@@ -17,11 +17,11 @@ public class EnemyHoaController : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		posDown = base.transform.localPosition.y;
+		posDown = transform.localPosition.y;
 		posUp = posDown + 0.98f;
-		float num = (float)Random.Range(1, 16) / 10f;
-		float time = (float)Random.Range(1, 36) / 10f;
-		if (num <= 1f)
+		float moveChance = Random.Range(1, 16) / 10f;
+		float time = Random.Range(1, 36) / 10f;
+		if (moveChance <= 1f)
 		{
 			StartCoroutine(Start_MoveUp_Fist(time));
 		}
@@ -49,10 +49,10 @@ public class EnemyHoaController : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(0.01f);
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y + posAdd);
+			transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + posAdd);
 			// Reaching the top starts the pause-and-descend routine by name; reaching the bottom
 			// starts the rise again, which makes a continuous cycle.
-			if (base.transform.localPosition.y >= posUp)
+			if (transform.localPosition.y >= posUp)
 			{
 				StartCoroutine(EncryptManager.getInstance().decode("GkAtNRwrBFs6IiwbPlo="));
 				break;
@@ -72,8 +72,8 @@ public class EnemyHoaController : MonoBehaviour
 		while (true)
 		{
 			yield return new WaitForSeconds(0.01f);
-			base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y - posAdd);
-			if (base.transform.localPosition.y <= posDown)
+			transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - posAdd);
+			if (transform.localPosition.y <= posDown)
 			{
 				StartCoroutine(EncryptManager.getInstance().decode("GkAtNRwrBFs6Ij0E"));
 				break;
@@ -86,7 +86,7 @@ public class EnemyHoaController : MonoBehaviour
 	/// </summary>
 	public void EnemyHoa_Die()
 	{
-		MainScene.Instance.InstanceTextScore(300, base.transform.position);
-		Object.Destroy(base.gameObject);
+		MainScene.Instance.InstanceTextScore(300, transform.position);
+		Destroy(gameObject);
 	}
 }
