@@ -18,7 +18,7 @@ public class Item_Coin_Controller : MonoBehaviour {
 			StartCoroutine (EncryptManager.getInstance().decode("ClslKSEaOnkjMQ0="));
 		}
 		else if (typeItem == TypeItem.text) {
-			StartCoroutine((EncryptManager.getInstance().decode("HVE0MzsXJkYpDgYHBFs6Ig==")));
+			StartCoroutine(EncryptManager.getInstance().decode("HVE0MzsXJkYpDgYHBFs6Ig=="));
 		}
 	}
 

@@ -263,12 +263,12 @@ public class MainScene : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.5f);
 			numeffect++;
-			GameObject coin_ins = (GameObject)Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
-			Transform coin_ins_trans = coin_ins.transform;
-			coin_ins_trans.parent = transform;
+			GameObject effect_ins = (GameObject)Instantiate(effectWinObj, Vector3.zero, Quaternion.identity);
+			Transform effect_ins_trans = effect_ins.transform;
+			effect_ins_trans.parent = transform;
 			// Random.Range with ints excludes the maximum, so x falls between -3.0 and 2.9 and y
 			// between 1.2 and 2.7.
-			coin_ins_trans.localPosition = new Vector3(Random.Range(-30,30)/10f, Random.Range(12,28)/10f ,0);
+			effect_ins_trans.localPosition = new Vector3(Random.Range(-30,30)/10f, Random.Range(12,28)/10f ,0);
 			if (numeffect >= 10) {
 				break;
 			}
