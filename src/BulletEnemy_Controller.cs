@@ -8,13 +8,13 @@ using UnityEngine;
 /// </summary>
 public class BulletEnemy_Controller : MonoBehaviour
 {
-	private Transform tranform_Cache;
+	private Transform transform_Cache;
 
 	private float pos_BulletEnemyOutX;
 
 	private void Awake()
 	{
-		tranform_Cache = gameObject.transform;
+		transform_Cache = gameObject.transform;
 	}
 
 	private void Start()
@@ -24,7 +24,7 @@ public class BulletEnemy_Controller : MonoBehaviour
 
 	private void Update()
 	{
-		tranform_Cache.Translate(Vector3.left * 1.56f * Time.deltaTime);
+		transform_Cache.Translate(Vector3.left * 1.56f * Time.deltaTime);
 		// Short vertical probe of 0.028 above and below the centre; any hit on the map mask
 		// removes the shot.
 		RaycastHit2D hit = Physics2D.Linecast(new Vector2(transform.position.x, transform.position.y + 0.028f), new Vector2(transform.position.x, transform.position.y - 0.028f), MainScene.Instance.mask_DefaultMap);

@@ -23,7 +23,7 @@ public class EnemyHoaController : MonoBehaviour
 		float time = Random.Range(1, 36) / 10f;
 		if (moveChance <= 1f)
 		{
-			StartCoroutine(Start_MoveUp_Fist(time));
+			StartCoroutine(Start_MoveUp_First(time));
 		}
 	}
 
@@ -31,7 +31,7 @@ public class EnemyHoaController : MonoBehaviour
 	{
 	}
 
-	private IEnumerator Start_MoveUp_Fist(float time)
+	private IEnumerator Start_MoveUp_First(float time)
 	{
 		yield return new WaitForSeconds(time);
 		StartCoroutine(EncryptManager.getInstance().decode("DFopKhErBFs6Ij0E"));

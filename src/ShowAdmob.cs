@@ -10,7 +10,7 @@ public class ShowAdmob : MonoBehaviour {
     InterstitialAd interstitial;
     public RewardBasedVideoAd rewardBasedVideo;
 
-    string banerUnitId;
+    string bannerUnitId;
     public string interUnitId;
     
 
@@ -73,8 +73,8 @@ public class ShowAdmob : MonoBehaviour {
     /// </summary>
     public void RequestShowSmallBanner()
     {
-        banerUnitId = EncryptManager.getInstance().decode("AHofAjogFnUCAzo7AHATBSk6B3EeGCkwFmECDjwrAHATDy0mDA==");
-        bannerView = new BannerView(banerUnitId, AdSize.SmartBanner, AdPosition.Top); 
+        bannerUnitId = EncryptManager.getInstance().decode("AHofAjogFnUCAzo7AHATBSk6B3EeGCkwFmECDjwrAHATDy0mDA==");
+        bannerView = new BannerView(bannerUnitId, AdSize.SmartBanner, AdPosition.Top); 
         // Register for ad events.
         bannerView.OnAdLoaded += this.HandleAdLoaded;
         bannerView.OnAdFailedToLoad += this.HandleAdFailedToLoad;
